@@ -1,0 +1,98 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.Collections.Generic;
+
+namespace LorlaLix
+{
+    public class UifReportes
+    {
+        ActualizacionEntreSucursalesOffLine.EnvioYRecepcion _mydb = new ActualizacionEntreSucursalesOffLine.EnvioYRecepcion();
+        /// <summary>
+        /// Returns the rows of sp_CobrosListaCobroDiarioReal for one line and date range, with
+        /// column shape defined by the procedure.
+        /// </summary>
+        public DataTable ObtenerConsultaCobro(string pLinea, DateTime pDesde, DateTime pHasta)
+        {
+            SqlConnection conexion = _mydb.Conexion();
+            SqlCommand commando = _mydb.Comando();
+            commando.Connection = conexion;
+
+            commando.CommandText = "exec [sp_CobrosListaCobroDiarioReal] @pLinea, "
+                                                 +"	@pDesde, "
+                                                 +"	@pHasta";
+
+            commando.Parameters.Add(_mydb.Parametro("@pLinea", DbType.String, pLinea));
+            // DbType.Date sends only the date part, so any time of day in pDesde or pHasta is
+            // dropped before the procedure sees it.
+            commando.Parameters.Add(_mydb.Parametro("@pDesde", DbType.Date, pDesde));
+            commando.Parameters.Add(_mydb.Parametro("@pHasta", DbType.Date, pHasta));
+            conexion.Open();
+
+            DataTable newDataTable = new System.Data.DataTable();
+            SqlDataReader newSqlDataReader = commando.ExecuteReader();
+            // Load reads every row and closes the reader before the connection is closed below.
+            newDataTable.Load(newSqlDataReader);
+            // An exception from Open, ExecuteReader or Load skips this Close, leaving the
+            // connection open.
+            conexion.Close();
+
+            return newDataTable;
+        }
+
+
+/// <summary>
+/// Obtiene Cancelaciones anticipadas 
+/// </summary>
+/// <param name="pDesde">Fecha desde</param>
+/// <param name="pHasta">Fecha hasta</param>
+/// <returns>Datos relevados</returns>
+        public List<CancelacionAnticipada> ObtenerCancelacionAnticipada(DateTime pDesde,DateTime pHasta)
+        {
+
+            List<CancelacionAnticipada> newList = new List<CancelacionAnticipada>();
+            SqlConnection conexion = _mydb.Conexion();
+            SqlCommand commando = _mydb.Comando();
+            commando.Connection = conexion;
+            commando.CommandText = "exec [sp_UifRegla3] @pDesde, @pHasta ";
+
+            commando.Parameters.Add(_mydb.Parametro("@pDesde", DbType.Date, pDesde));
+            commando.Parameters.Add(_mydb.Parametro("@pHasta", DbType.Date, pHasta));
+            conexion.Open();
+
+            IDataReader newSqlDataReader = commando.ExecuteReader();
+
+            while (newSqlDataReader.Read())
+            {
+                CancelacionAnticipada newReader = new CancelacionAnticipada();
+
+                // Columns are read by position, so the SELECT order of sp_UifRegla3 must match
+                // indexes 0 to 12; reordering or adding a column in the procedure shifts every
+                // field. The typed getters throw on DBNull.
+                newReader.Id = newSqlDataReader.GetInt32(0);
+                newReader.Codigopre = newSqlDataReader.GetString(1);
+                newReader.Nombre = newSqlDataReader.GetString(2);
+                newReader.Fech_Ult = newSqlDataReader.GetDateTime(3);
+                newReader.Monto = newSqlDataReader.GetDecimal(4);
+                newReader.Cuota = newSqlDataReader.GetDecimal(5);
+                newReader.Apertura = newSqlDataReader.GetDateTime(6);
+                newReader.Vencimiento = newSqlDataReader.GetDateTime(7);
+                // Convert.ToInt32 accepts any numeric column type here, so day counts may come
+                // back as int, bigint or decimal; a decimal is rounded, not truncated.
+                newReader.DiasTotal = Convert.ToInt32(newSqlDataReader.GetValue(8));
+                newReader.DiasCancela = Convert.ToInt32(newSqlDataReader.GetValue(9));
+                newReader.PorcentajeTranscurrido = newSqlDataReader.GetDecimal(10);
+                newReader.FechaCalculo = newSqlDataReader.GetDateTime(11);
+                newReader.Sucursal = newSqlDataReader.GetString(12);
+
+                newList.Add(newReader);
+            }       
+            // Closing the connection also ends the still-open reader; an exception inside the loop
+            // skips this line.
+            conexion.Close();
+
+            return newList;
+        }
+
+    }
+}
