@@ -1,0 +1,56 @@
+#!/usr/bin/env bash
+# Starts, on this machine, what the library needs and runs the command given with its settings:
+# PostgreSQL 15 from Debian with the project's database, the SQL Server stand-in stubs/SqlServer
+# on 127.0.0.1:1433, and the mail server, Debian's python3-aiosmtpd on 127.0.0.1:2525 with STARTTLS
+# on a certificate for localhost signed by a throwaway CA that this script makes and trusts.
+# Run as root; running it again starts only what is not running yet.
+# Use: bash stubs/iniciar.sh [command args...]
+set -euo pipefail
+cd "$(dirname "$0")/.."
+estado="$PWD/stubs/.estado"
+mkdir -p "$estado"
+
+abierto() { (exec 3<>"/dev/tcp/127.0.0.1/$1") 2>/dev/null; }
+esperar() { for _ in $(seq 100); do abierto "$1" && return; sleep 0.3; done; echo "port $1 did not open" >&2; exit 1; }
+
+if ! command -v pg_ctlcluster >/dev/null || ! dpkg -s python3-aiosmtpd openssl ca-certificates >/dev/null 2>&1; then
+  apt-get update
+  DEBIAN_FRONTEND=noninteractive apt-get install -y postgresql python3-aiosmtpd openssl ca-certificates
+fi
+
+abierto 5432 || pg_ctlcluster 15 main start
+esperar 5432
+su postgres -c "psql -tAc \"select 1 from pg_roles where rolname = 'lorlalix'\"" | grep -q 1 ||
+  su postgres -c "psql -c \"create role lorlalix login password 'lorlalix'\""
+su postgres -c "psql -tAc \"select 1 from pg_database where datname = 'lorlalix'\"" | grep -q 1 ||
+  su postgres -c "createdb -O lorlalix lorlalix"
+export CONEXION_PG="Host=127.0.0.1;Database=lorlalix;Username=lorlalix;Password=lorlalix"
+PGPASSWORD=lorlalix PGOPTIONS="-c client_min_messages=warning" psql -q -v ON_ERROR_STOP=1 -h 127.0.0.1 -U lorlalix lorlalix \
+  -f 002_LorlaLix/sql/lorlalix.sql
+
+if ! abierto 1433; then
+  dotnet build stubs/SqlServer -c Release -o "$estado/SqlServer" >"$estado/build.log" || { cat "$estado/build.log"; exit 1; }
+  setsid nohup dotnet "$estado/SqlServer/SqlServer.dll" "$CONEXION_PG" </dev/null >"$estado/SqlServer.log" 2>&1 &
+fi
+esperar 1433
+
+if [ ! -f "$estado/localhost.crt" ]; then
+  openssl req -x509 -newkey rsa:2048 -nodes -days 30 -subj "/CN=LorlaLix CA de prueba" \
+    -keyout "$estado/ca.key" -out "$estado/ca.crt" 2>/dev/null
+  openssl req -newkey rsa:2048 -nodes -subj "/CN=localhost" -keyout "$estado/localhost.key" -out "$estado/localhost.csr" 2>/dev/null
+  openssl x509 -req -days 30 -in "$estado/localhost.csr" -CA "$estado/ca.crt" -CAkey "$estado/ca.key" -CAcreateserial \
+    -extfile <(echo "subjectAltName=DNS:localhost") -out "$estado/localhost.crt" 2>/dev/null
+  cp "$estado/ca.crt" /usr/local/share/ca-certificates/lorlalix-ca.crt
+  update-ca-certificates >/dev/null
+fi
+export BUZON="$estado/buzon"
+if ! abierto 2525; then
+  rm -rf "$BUZON"
+  setsid nohup /usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:2525 --tlscert "$estado/localhost.crt" \
+    --tlskey "$estado/localhost.key" -c aiosmtpd.handlers.Mailbox "$BUZON" </dev/null >"$estado/aiosmtpd.log" 2>&1 &
+fi
+esperar 2525
+
+export CONEXION_BD="Server=127.0.0.1,1433;Database=lorlalix;User Id=lorlalix;Password=lorlalix"
+export SMTP_SERVIDOR=localhost SMTP_PUERTO=2525
+[ $# -eq 0 ] || exec "$@"
