@@ -124,8 +124,8 @@ namespace LorlaLix
                 //Configuracion del SMTP
                 SmtpClient cliente = new SmtpClient();
                 
-                cliente.Host = "smtp.gmail.com"; //Para Gmail "smtp.gmail.com";
-                cliente.Port = 587; //Para Gmail "587";
+                cliente.Host = Environment.GetEnvironmentVariable("SMTP_SERVIDOR") ?? "smtp.gmail.com"; //Para Gmail "smtp.gmail.com";
+                cliente.Port = int.Parse(Environment.GetEnvironmentVariable("SMTP_PUERTO") ?? "587"); //Para Gmail "587";
                 // Port 587 expects the connection to be upgraded with STARTTLS, which EnableSsl
                 // turns on; without it the server refuses to authenticate.
                 cliente.EnableSsl = true; //Para Gmail "true";
