@@ -13,10 +13,11 @@ mkdir -p "$estado"
 abierto() { (exec 3<>"/dev/tcp/127.0.0.1/$1") 2>/dev/null; }
 esperar() { for _ in $(seq 100); do abierto "$1" && return; sleep 0.3; done; echo "port $1 did not open" >&2; exit 1; }
 
-if ! command -v pg_ctlcluster >/dev/null || ! dpkg -s python3-aiosmtpd openssl ca-certificates >/dev/null 2>&1; then
+{ command -v pg_ctlcluster && command -v openssl && command -v update-ca-certificates &&
+  /usr/bin/python3 -c "import aiosmtpd"; } >/dev/null 2>&1 || {
   apt-get update
   DEBIAN_FRONTEND=noninteractive apt-get install -y postgresql python3-aiosmtpd openssl ca-certificates
-fi
+}
 
 abierto 5432 || pg_ctlcluster 15 main start
 esperar 5432
