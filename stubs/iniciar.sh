@@ -7,7 +7,7 @@
 # Use: bash stubs/iniciar.sh [command args...]
 set -euo pipefail
 cd "$(dirname "$0")/.."
-estado="$PWD/stubs/.estado"
+estado=/var/tmp/lorlalix
 mkdir -p "$estado"
 
 abierto() { (exec 3<>"/dev/tcp/127.0.0.1/$1") 2>/dev/null; }
