@@ -41,7 +41,6 @@ class Session(TcpClient client, string postgres)
                 else if (type == 0x03) Send(Rpc(data));
             }
         }
-        catch (EndOfStreamException) { }
         catch (IOException) { }
         finally { client.Dispose(); }
     }
