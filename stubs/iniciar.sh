@@ -35,7 +35,8 @@ if ! abierto 1433; then
 fi
 esperar 1433
 
-if [ ! -f "$estado/localhost.crt" ]; then
+# A new certificate where there is none, or where it expires within a day.
+if ! openssl x509 -checkend 86400 -noout -in "$estado/localhost.crt" >/dev/null 2>&1; then
   openssl req -x509 -newkey rsa:2048 -nodes -days 30 -subj "/CN=LorlaLix CA de prueba" \
     -keyout "$estado/ca.key" -out "$estado/ca.crt" 2>/dev/null
   openssl req -newkey rsa:2048 -nodes -subj "/CN=localhost" -keyout "$estado/localhost.key" -out "$estado/localhost.csr" 2>/dev/null

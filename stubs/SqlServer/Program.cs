@@ -37,7 +37,7 @@ class Session(TcpClient client, string postgres)
                 var (type, data) = Receive();
                 if (type == 0x12) Send(PreLogin());
                 else if (type == 0x10) { packetSize = BitConverter.ToInt32(data, 8); Send(Login()); }
-                else if (type == 0x01) Send(Execute(Encoding.Unicode.GetString(data, BitConverter.ToInt32(data, 0), data.Length - BitConverter.ToInt32(data, 0)), [], false));
+                else if (type == 0x01) Send(Execute(Encoding.Unicode.GetString(data.AsSpan(BitConverter.ToInt32(data, 0))), [], false));
                 else if (type == 0x03) Send(Rpc(data));
             }
         }
@@ -204,12 +204,14 @@ class Session(TcpClient client, string postgres)
         for (int i = 0; i < columns.Length; i++)
         {
             w.Write(0u); w.Write((ushort)1);
-            scales[i] = rows.Select(r => r[i] is decimal v ? v.Scale : (byte)0).DefaultIfEmpty().Max();
             switch (kinds[i])
             {
                 case 'i': w.Write([0x26, 4]); break;
                 case 'l': w.Write([0x26, 8]); break;
-                case 'd': w.Write([0x6A, 17, 38, scales[i]]); break;
+                case 'd':
+                    scales[i] = rows.Select(r => r[i] is decimal v ? v.Scale : (byte)0).DefaultIfEmpty().Max();
+                    w.Write([0x6A, 17, 38, scales[i]]);
+                    break;
                 case 't': w.Write([0x6F, 8]); break;
                 default: w.Write((byte)0xE7); w.Write((ushort)8000); w.Write(Collation); break;
             }
