@@ -54,7 +54,7 @@ namespace LorlaLix
 
             List<AlertaCorreoOficial> lista = new List<AlertaCorreoOficial>();
 
-            SqlConnection cnn = _mydb.ConexionSQL();
+            using SqlConnection cnn = _mydb.ConexionSQL();
 
             IDbCommand dbcmd = _mydb.ComandoSQL(cnn);
 
@@ -62,7 +62,7 @@ namespace LorlaLix
 
             cnn.Open();
 
-            IDataReader dbreader = dbcmd.ExecuteReader();
+            using IDataReader dbreader = dbcmd.ExecuteReader();
 
             while (dbreader.Read())
             {
@@ -86,7 +86,7 @@ namespace LorlaLix
             try
             {
                 //Creamos un nuevo Objeto de mensaje
-                System.Net.Mail.MailMessage mmsg = new System.Net.Mail.MailMessage();
+                using System.Net.Mail.MailMessage mmsg = new System.Net.Mail.MailMessage();
 
                 //Correo electronico desde la que enviamos el mensaje
 
@@ -122,7 +122,7 @@ namespace LorlaLix
                 mmsg.Priority = System.Net.Mail.MailPriority.Normal;
                 
                 //Configuracion del SMTP
-                SmtpClient cliente = new SmtpClient();
+                using SmtpClient cliente = new SmtpClient();
                 
                 cliente.Host = Environment.GetEnvironmentVariable("SMTP_SERVIDOR") ?? "smtp.gmail.com"; //Para Gmail "smtp.gmail.com";
                 cliente.Port = int.Parse(Environment.GetEnvironmentVariable("SMTP_PUERTO") ?? "587"); //Para Gmail "587";
@@ -140,6 +140,7 @@ namespace LorlaLix
             }
             catch
             {
+                throw;
             }
 
         }
@@ -261,7 +262,7 @@ namespace LorlaLix
             List<PromedioAnios> lista = new List<PromedioAnios>();
             
 
-            IDbConnection cnn = _mydb.Conexion();
+            using IDbConnection cnn = _mydb.Conexion();
 
             IDbCommand dbcmd = _mydb.Comando();
 
@@ -275,7 +276,7 @@ namespace LorlaLix
 
             cnn.Open();
 
-            IDataReader dbreader = dbcmd.ExecuteReader();
+            using IDataReader dbreader = dbcmd.ExecuteReader();
 
             while (dbreader.Read())
             {
@@ -300,7 +301,7 @@ namespace LorlaLix
             List<PromedioAnios> lista = new List<PromedioAnios>();
             
 
-            IDbConnection cnn = _mydb.Conexion();
+            using IDbConnection cnn = _mydb.Conexion();
 
             IDbCommand dbcmd = _mydb.Comando();
 
@@ -311,7 +312,7 @@ namespace LorlaLix
 
             cnn.Open();
 
-            IDataReader dbreader = dbcmd.ExecuteReader();
+            using IDataReader dbreader = dbcmd.ExecuteReader();
 
             while (dbreader.Read())
             {
@@ -337,7 +338,7 @@ namespace LorlaLix
 
             List<ConsultaRetirosComparacionDosMeses> lista = new List<ConsultaRetirosComparacionDosMeses>();
 
-            IDbConnection cnn = _mydb.Conexion();
+            using IDbConnection cnn = _mydb.Conexion();
 
             IDbCommand dbcmd = _mydb.Comando();
 
@@ -351,7 +352,7 @@ namespace LorlaLix
 
             cnn.Open();
 
-            IDataReader dbreader = dbcmd.ExecuteReader();
+            using IDataReader dbreader = dbcmd.ExecuteReader();
 
             while (dbreader.Read())
             {
@@ -383,7 +384,7 @@ namespace LorlaLix
             List<PromedioAnios> lista = new List<PromedioAnios>();
             
 
-            IDbConnection cnn = _mydb.Conexion();
+            using IDbConnection cnn = _mydb.Conexion();
 
             IDbCommand dbcmd = _mydb.Comando();
 
@@ -397,7 +398,7 @@ namespace LorlaLix
 
             cnn.Open();
 
-            IDataReader dbreader = dbcmd.ExecuteReader();
+            using IDataReader dbreader = dbcmd.ExecuteReader();
 
             while (dbreader.Read())
             {

@@ -14,7 +14,7 @@ namespace LorlaLix
         /// </summary>
         public DataTable ObtenerConsultaCobro(string pLinea, DateTime pDesde, DateTime pHasta)
         {
-            SqlConnection conexion = _mydb.Conexion();
+            using SqlConnection conexion = _mydb.Conexion();
             SqlCommand commando = _mydb.Comando();
             commando.Connection = conexion;
 
@@ -33,8 +33,8 @@ namespace LorlaLix
             SqlDataReader newSqlDataReader = commando.ExecuteReader();
             // Load reads every row and closes the reader before the connection is closed below.
             newDataTable.Load(newSqlDataReader);
-            // An exception from Open, ExecuteReader or Load skips this Close, leaving the
-            // connection open.
+            // An exception from Open, ExecuteReader or Load skips this Close; the using above
+            // then closes the connection.
             conexion.Close();
 
             return newDataTable;
@@ -51,7 +51,7 @@ namespace LorlaLix
         {
 
             List<CancelacionAnticipada> newList = new List<CancelacionAnticipada>();
-            SqlConnection conexion = _mydb.Conexion();
+            using SqlConnection conexion = _mydb.Conexion();
             SqlCommand commando = _mydb.Comando();
             commando.Connection = conexion;
             commando.CommandText = "exec [sp_UifRegla3] @pDesde, @pHasta ";
@@ -60,7 +60,7 @@ namespace LorlaLix
             commando.Parameters.Add(_mydb.Parametro("@pHasta", DbType.Date, pHasta));
             conexion.Open();
 
-            IDataReader newSqlDataReader = commando.ExecuteReader();
+            using IDataReader newSqlDataReader = commando.ExecuteReader();
 
             while (newSqlDataReader.Read())
             {
@@ -87,8 +87,8 @@ namespace LorlaLix
 
                 newList.Add(newReader);
             }       
-            // Closing the connection also ends the still-open reader; an exception inside the loop
-            // skips this line.
+            // Closing the connection also ends the still-open reader; on an exception inside the
+            // loop the usings above close both.
             conexion.Close();
 
             return newList;

@@ -103,6 +103,13 @@ namespace LorlaLix.Tests
         }
 
         [Fact]
+        public void EnviarCorreoOficial_SinOficialesNoSeEnviaYLanzaExcepcion()
+        {
+            Assert.Throws<InvalidOperationException>(() =>
+                new dlAlertaCorreoOficial().EnviarCorreoOficial(new DateTime(2024, 3, 7), "Deposito", "Ana Perez", 15000m, "A1", "3-001"));
+        }
+
+        [Fact]
         public void ObtenerPromedioAnios_PromediaLosRetirosDeLaLinea3()
         {
             Ahorros();
