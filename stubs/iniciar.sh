@@ -44,12 +44,18 @@ if ! openssl x509 -checkend 86400 -noout -in "$estado/localhost.crt" >/dev/null 
     -extfile <(echo "subjectAltName=DNS:localhost") -out "$estado/localhost.crt" 2>/dev/null
   cp "$estado/ca.crt" /usr/local/share/ca-certificates/lorlalix-ca.crt
   update-ca-certificates >/dev/null
+  # A mail server still running holds the old certificate: stop it, so that it starts again below.
+  if [ -f "$estado/aiosmtpd.pid" ]; then
+    kill "$(cat "$estado/aiosmtpd.pid")" 2>/dev/null || true
+    while abierto 2525; do sleep 0.3; done
+  fi
 fi
 export BUZON="$estado/buzon"
 if ! abierto 2525; then
   rm -rf "$BUZON"
   setsid nohup /usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:2525 --tlscert "$estado/localhost.crt" \
     --tlskey "$estado/localhost.key" -c aiosmtpd.handlers.Mailbox "$BUZON" </dev/null >"$estado/aiosmtpd.log" 2>&1 &
+  echo $! >"$estado/aiosmtpd.pid"
 fi
 esperar 2525
 
