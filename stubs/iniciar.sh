@@ -19,7 +19,12 @@ esperar() { for _ in $(seq 100); do abierto "$1" && return; sleep 0.3; done; ech
   DEBIAN_FRONTEND=noninteractive apt-get install -y postgresql python3-aiosmtpd openssl ca-certificates
 }
 
-abierto 5432 || pg_ctlcluster 15 main start
+if ! abierto 5432; then
+  # A server that was killed leaves its socket lock behind, and while its process is not yet
+  # reaped the next start takes the lock for a running server's; with the port closed, none is.
+  rm -f /var/run/postgresql/.s.PGSQL.5432.lock
+  pg_ctlcluster 15 main start
+fi
 esperar 5432
 su postgres -c "psql -tAc \"select 1 from pg_roles where rolname = 'lorlalix'\"" | grep -q 1 ||
   su postgres -c "psql -c \"create role lorlalix login password 'lorlalix'\""
@@ -45,7 +50,7 @@ if ! openssl x509 -checkend 86400 -noout -in "$estado/localhost.crt" >/dev/null 
   cp "$estado/ca.crt" /usr/local/share/ca-certificates/lorlalix-ca.crt
   update-ca-certificates >/dev/null
   # A mail server still running holds the old certificate: stop it, so that it starts again below.
-  if [ -f "$estado/aiosmtpd.pid" ]; then
+  if abierto 2525 && [ -f "$estado/aiosmtpd.pid" ]; then
     kill "$(cat "$estado/aiosmtpd.pid")" 2>/dev/null || true
     while abierto 2525; do sleep 0.3; done
   fi
