@@ -32,7 +32,7 @@ su postgres -c "psql -tAc \"select 1 from pg_database where datname = 'lorlalix'
   su postgres -c "createdb -O lorlalix lorlalix"
 export CONEXION_PG="Host=127.0.0.1;Database=lorlalix;Username=lorlalix;Password=lorlalix"
 PGPASSWORD=lorlalix PGOPTIONS="-c client_min_messages=warning" psql -q -v ON_ERROR_STOP=1 -h 127.0.0.1 -U lorlalix lorlalix \
-  -f 002_LorlaLix/sql/lorlalix.sql
+  -f LorlaLix/sql/lorlalix.sql
 
 if ! abierto 1433; then
   dotnet build stubs/SqlServer -c Release -o "$estado/SqlServer" >"$estado/build.log" || { cat "$estado/build.log"; exit 1; }
