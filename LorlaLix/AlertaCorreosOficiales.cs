@@ -198,10 +198,10 @@ namespace LorlaLix
     {
         string m_Linea;
         decimal m_TotalRetiInicial;
-        int m_CantidadI;
+        int m_CantidadInicial;
         decimal m_PromedioInicial;
         decimal m_TotalRetiFinal;
-        int m_CantidadInicial;
+        int m_CantidadFinal;
         decimal m_PromedioFinal;
 
         public string Linea
@@ -218,8 +218,8 @@ namespace LorlaLix
 
         public int CantidInic
         {
-            set { this.m_CantidadI = value;}
-            get { return this.m_CantidadI;}
+            set { this.m_CantidadInicial = value;}
+            get { return this.m_CantidadInicial;}
         }
 
         public decimal TotalRetiFinal
@@ -236,8 +236,8 @@ namespace LorlaLix
 
         public int CantidadFinal
         {
-            set { this.m_CantidadInicial = value;}
-            get { return this.m_CantidadInicial;}
+            set { this.m_CantidadFinal = value;}
+            get { return this.m_CantidadFinal;}
         }
 
         public decimal PromedioFinal
