@@ -104,8 +104,7 @@ namespace LorlaLix
                 mmsg.From = new MailAddress(Email);
 
 
-                List<AlertaCorreoOficial> ListaOficial = new List<AlertaCorreoOficial>();
-                ListaOficial = ObtenerListaNegra();
+                List<AlertaCorreoOficial> ListaOficial = ObtenerListaNegra();
 
 
                 // One To entry per row, in the order the query returns them. No de-duplication is
