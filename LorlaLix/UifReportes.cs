@@ -64,28 +64,28 @@ namespace LorlaLix
 
             while (newSqlDataReader.Read())
             {
-                CancelacionAnticipada newReader = new CancelacionAnticipada();
+                CancelacionAnticipada item = new CancelacionAnticipada();
 
                 // Columns are read by position, so the SELECT order of sp_UifRegla3 must match
                 // indexes 0 to 12; reordering or adding a column in the procedure shifts every
                 // field. The typed getters throw on DBNull.
-                newReader.Id = newSqlDataReader.GetInt32(0);
-                newReader.Codigopre = newSqlDataReader.GetString(1);
-                newReader.Nombre = newSqlDataReader.GetString(2);
-                newReader.Fech_Ult = newSqlDataReader.GetDateTime(3);
-                newReader.Monto = newSqlDataReader.GetDecimal(4);
-                newReader.Cuota = newSqlDataReader.GetDecimal(5);
-                newReader.Apertura = newSqlDataReader.GetDateTime(6);
-                newReader.Vencimiento = newSqlDataReader.GetDateTime(7);
+                item.Id = newSqlDataReader.GetInt32(0);
+                item.Codigopre = newSqlDataReader.GetString(1);
+                item.Nombre = newSqlDataReader.GetString(2);
+                item.Fech_Ult = newSqlDataReader.GetDateTime(3);
+                item.Monto = newSqlDataReader.GetDecimal(4);
+                item.Cuota = newSqlDataReader.GetDecimal(5);
+                item.Apertura = newSqlDataReader.GetDateTime(6);
+                item.Vencimiento = newSqlDataReader.GetDateTime(7);
                 // Convert.ToInt32 accepts any numeric column type here, so day counts may come
                 // back as int, bigint or decimal; a decimal is rounded, not truncated.
-                newReader.DiasTotal = Convert.ToInt32(newSqlDataReader.GetValue(8));
-                newReader.DiasCancela = Convert.ToInt32(newSqlDataReader.GetValue(9));
-                newReader.PorcentajeTranscurrido = newSqlDataReader.GetDecimal(10);
-                newReader.FechaCalculo = newSqlDataReader.GetDateTime(11);
-                newReader.Sucursal = newSqlDataReader.GetString(12);
+                item.DiasTotal = Convert.ToInt32(newSqlDataReader.GetValue(8));
+                item.DiasCancela = Convert.ToInt32(newSqlDataReader.GetValue(9));
+                item.PorcentajeTranscurrido = newSqlDataReader.GetDecimal(10);
+                item.FechaCalculo = newSqlDataReader.GetDateTime(11);
+                item.Sucursal = newSqlDataReader.GetString(12);
 
-                newList.Add(newReader);
+                newList.Add(item);
             }       
             // Closing the connection also ends the still-open reader; on an exception inside the
             // loop the usings above close both.
