@@ -83,64 +83,57 @@ namespace LorlaLix
         /// </summary>
         public void EnviarCorreoOficial(DateTime pFecha, String pMensaje, string pNombreAsociado, decimal pValor, string pCodigoAsociado, string pCuenta)
         {
-            try
+            //Creamos un nuevo Objeto de mensaje
+            using System.Net.Mail.MailMessage mmsg = new System.Net.Mail.MailMessage();
+
+            //Correo electronico desde la que enviamos el mensaje
+
+            string Email = "notificaciones@correo.example";
+            string pass = "<SMTP_PASSWORD>";
+
+            // "dd/MM/yyy" pads the year to at least three digits, so a four-digit year prints
+            // whole: 7 March 2024 gives "07/03/2024". "C2" uses the current culture's currency
+            // symbol with two decimals. pMensaje goes into the HTML body as given, so it may
+            // carry its own tags such as <br>.
+            string cuerpoMail = "<strong>Alerta Riesgo de Lavado de Dinero</strong>" + "<br>" +
+            "<br>" + "Con fecha <strong> "+ pFecha.ToString("dd/MM/yyy") +"</strong> el asociado <strong>" + pNombreAsociado + "</strong>" + " Codigo "
+            + "<strong>" +  pCodigoAsociado + "</strong> "+"en Cuenta: <strong>("+pCuenta+")</strong>"+
+            " ha realizado una operación de riesgo:<br><br>" + pMensaje + "<br><br> Valor: <strong>" + pValor.ToString("C2") + "</strong> ";
+            mmsg.From = new MailAddress(Email);
+
+
+            List<AlertaCorreoOficial> ListaOficial = ObtenerListaNegra();
+
+
+            // One To entry per row, in the order the query returns them. No de-duplication is
+            // done here.
+            foreach (AlertaCorreoOficial item in ListaOficial)
             {
-                //Creamos un nuevo Objeto de mensaje
-                using System.Net.Mail.MailMessage mmsg = new System.Net.Mail.MailMessage();
 
-                //Correo electronico desde la que enviamos el mensaje
-
-                string Email = "notificaciones@correo.example";
-                string pass = "<SMTP_PASSWORD>";
-
-                // "dd/MM/yyy" pads the year to at least three digits, so a four-digit year prints
-                // whole: 7 March 2024 gives "07/03/2024". "C2" uses the current culture's currency
-                // symbol with two decimals. pMensaje goes into the HTML body as given, so it may
-                // carry its own tags such as <br>.
-                string cuerpoMail = "<strong>Alerta Riesgo de Lavado de Dinero</strong>" + "<br>" +
-                "<br>" + "Con fecha <strong> "+ pFecha.ToString("dd/MM/yyy") +"</strong> el asociado <strong>" + pNombreAsociado + "</strong>" + " Codigo "
-                + "<strong>" +  pCodigoAsociado + "</strong> "+"en Cuenta: <strong>("+pCuenta+")</strong>"+
-                " ha realizado una operación de riesgo:<br><br>" + pMensaje + "<br><br> Valor: <strong>" + pValor.ToString("C2") + "</strong> ";
-                mmsg.From = new MailAddress(Email);
-
-
-                List<AlertaCorreoOficial> ListaOficial = ObtenerListaNegra();
-
-
-                // One To entry per row, in the order the query returns them. No de-duplication is
-                // done here.
-                foreach (AlertaCorreoOficial item in ListaOficial)
-                {
-
-                    mmsg.To.Add(item.CorreoOficial);
-                }
-
-                mmsg.Subject = "Alerta riesgo Lavado de Dinero.";
-                mmsg.Body = cuerpoMail;
-                mmsg.IsBodyHtml = true;
-                mmsg.Priority = System.Net.Mail.MailPriority.Normal;
-                
-                //Configuracion del SMTP
-                using SmtpClient cliente = new SmtpClient();
-                
-                cliente.Host = Environment.GetEnvironmentVariable("SMTP_SERVIDOR") ?? "smtp.gmail.com"; //Para Gmail "smtp.gmail.com";
-                cliente.Port = int.Parse(Environment.GetEnvironmentVariable("SMTP_PUERTO") ?? "587"); //Para Gmail "587";
-                // Port 587 expects the connection to be upgraded with STARTTLS, which EnableSsl
-                // turns on; without it the server refuses to authenticate.
-                cliente.EnableSsl = true; //Para Gmail "true";
-                // Must stay before the Credentials assignment: setting UseDefaultCredentials to
-                // true resets Credentials to the default ones, so swapping the two lines would
-                // drop the account login.
-                cliente.UseDefaultCredentials = true;
-                cliente.Credentials = new System.Net.NetworkCredential(Email, pass); //Cuenta de correo
-
-                //Enviar el mensaje
-                    cliente.Send(mmsg);
+                mmsg.To.Add(item.CorreoOficial);
             }
-            catch
-            {
-                throw;
-            }
+
+            mmsg.Subject = "Alerta riesgo Lavado de Dinero.";
+            mmsg.Body = cuerpoMail;
+            mmsg.IsBodyHtml = true;
+            mmsg.Priority = System.Net.Mail.MailPriority.Normal;
+            
+            //Configuracion del SMTP
+            using SmtpClient cliente = new SmtpClient();
+            
+            cliente.Host = Environment.GetEnvironmentVariable("SMTP_SERVIDOR") ?? "smtp.gmail.com"; //Para Gmail "smtp.gmail.com";
+            cliente.Port = int.Parse(Environment.GetEnvironmentVariable("SMTP_PUERTO") ?? "587"); //Para Gmail "587";
+            // Port 587 expects the connection to be upgraded with STARTTLS, which EnableSsl
+            // turns on; without it the server refuses to authenticate.
+            cliente.EnableSsl = true; //Para Gmail "true";
+            // Must stay before the Credentials assignment: setting UseDefaultCredentials to
+            // true resets Credentials to the default ones, so swapping the two lines would
+            // drop the account login.
+            cliente.UseDefaultCredentials = true;
+            cliente.Credentials = new System.Net.NetworkCredential(Email, pass); //Cuenta de correo
+
+            //Enviar el mensaje
+                cliente.Send(mmsg);
 
         }
     }
